@@ -1,0 +1,50 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Collection.Generic;
+using UnityEngine;
+namespace Game
+{
+    /// <summary>
+    /// Keeps one static stack of open popups that is shared by every scene until OnReset clears it.
+    /// </summary>
+    public class StackSM
+    {
+        public static Popup CurrState { get; private set; }
+        protected static Stack<Popup> m_PopupStack = new Stack<Popup>();
+
+        public static void Show<T>(T popup, bool hidePrevPopup = true) where T : Popup
+        {
+            // This is checked before the push so a popup that is already on the stack is not added
+            // a second time.
+            bool isAdded = !m_PopupStack.Contains(popup as Popup);
+            popup.Show();
+            // Hide pops the current top, so the previous popup closes before the new one becomes
+            // current.
+            if (hidePrevPopup)
+                Hide();
+
+            CurrState = popup;
+            if (isAdded)
+                m_PopupStack.Push(CurrState);
+        }
+
+        public static void Hide()
+        {
+            // With an empty stack this leaves CurrState null.
+            CurrState = null;
+            if (m_PopupStack.Count > 0)
+            {
+                CurrState = m_PopupStack.Pop();
+                CurrState.Hide();
+            }
+        }
+        public static void OnReset()
+        {
+            if(m_PopupStack != null)
+            {
+                m_PopupStack.Clear();
+            }
+        }
+
+    }
+}
