@@ -1,0 +1,11 @@
+namespace Common
+{
+    public enum AdType
+    {
+        Banner,
+        IABBanner,
+        Leaderboard,
+        MediumRectangle,
+        SmartBanner
+    }
+}

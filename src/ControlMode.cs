@@ -1,0 +1,5 @@
+public enum ControlMode
+{
+    Touch,
+    JoyStick
+}

@@ -1,0 +1,5 @@
+public enum HammerMode
+{
+    UseTargetRotation,
+    UseTargetPosition
+}

@@ -1,0 +1,6 @@
+public enum SoundType
+{
+    BGMain,
+    BGGame,
+    Finished
+}
