@@ -65,11 +65,12 @@ public class Admob : Singleton<Admob> {
     public void Init() {
         // Only the android id set is used for every request below.
         m_AdsId = m_AdsFlatform.android;
-        // With ads removed, no banner or interstitial is created, so m_BannerView and m_AdsView
-        // stay null. The show methods return early on the same flag.
+        // With ads removed, no banner, interstitial or native ad is created, so m_BannerView,
+        // m_AdsView and m_NativeAd stay null. The show methods return early on the same flag.
         if(!IsRemoveAd()) {
             StartCoroutine(LoadBanner());
             StartCoroutine(LoadAds());
+            LoadNativeAd();
         }
         MobileAds.SetiOSAppPauseOnBackground(true);
         MobileAds.Initialize(m_AppId);
@@ -278,7 +279,21 @@ public class Admob : Singleton<Admob> {
         if(IsRemoveAd())
             return;
         if(m_NativeAd != null) {
+            m_NativeAd.Show();
         }
+    }
+
+    /// <summary>
+    /// Load native ads, hidden once loaded until ShowNativeAd
+    /// </summary>
+    private void LoadNativeAd() {
+        m_NativeAd = new NativeExpressAdView(m_AdsId.nativeId, AdSize.MediumRectangle, m_AdPosition);
+        m_NativeAd.OnAdLoaded += HandleNativeExpressAdLoaded;
+        m_NativeAd.OnAdFailedToLoad += HandleNativeExpresseAdFailedToLoad;
+        m_NativeAd.OnAdOpening += HandleNativeExpressAdOpened;
+        m_NativeAd.OnAdClosed += HandleNativeExpressAdClosed;
+        m_NativeAd.OnAdLeavingApplication += HandleNativeExpressAdLeftApplication;
+        m_NativeAd.LoadAd(RequestAd());
     }
 
     #region EVENTS NATIVE ADS

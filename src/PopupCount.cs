@@ -71,7 +71,11 @@ public class PopupCount : DotweenPopup
     {
         m_Count = 0;
         Show();
-        
+        m_TextCount.text = m_Count.ToString();
+        m_TextCount.transform.DOScale(m_TargetScale, m_Speed)
+            .SetLoops(number, LoopType.Restart)
+            .OnStepComplete(OnStepCountUp)
+            .OnComplete(OnCompletedCallback);
     }
 
     

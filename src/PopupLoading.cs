@@ -23,6 +23,11 @@ public class PopupLoading : DotweenPopup {
     private int m_CountDot;
     private string m_Dot = string.Empty;
 
+    protected void Start()
+    {
+        StartCoroutine(DotAnimation());
+    }
+
     public void EnableIcon(bool enable)
     {
         m_TextLoading.gameObject.SetActive(enable);

@@ -126,11 +126,10 @@ public class PopupRateUs : DotweenPopup
         yield return www;
         if (string.IsNullOrEmpty(www.error))
         {
-            var trimText = www.text;
+            var trimText = www.text.Trim();
             trimText = trimText.ToUpper();
             Debug.Log("text status" + www.text);
-            // The check is an exact match after upper-casing, so a trailing newline in the file
-            // counts as enabled.
+            // The check is an exact match after trimming and upper-casing.
             if (trimText == "NO" || trimText == "N")
                 m_Status = false;
             else

@@ -84,6 +84,14 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
+        public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
+
+        /// <summary>The scene object of that name, active ones first; unlike the engine's, it
+        /// finds an inactive one too, so the host can show it.</summary>
+        public static GameObject Find(string name)
+        {
+            return Engine.objects.Where(go => Engine.InScene(go) && go.name == name).OrderBy(go => go.activeInHierarchy ? 0 : 1).FirstOrDefault();
+        }
 
         public void SendMessage(string methodName, object value) { Engine.Send(this, methodName, value); }
     }
