@@ -154,7 +154,7 @@ public class ServiceTests : GameTest
         board.Loader();
         Assert.Equal(new[] { "Bob", "Ann" }, users.ConvertAll(u => u.Name));
         Assert.Equal(new[] { "50", "30" }, users.ConvertAll(u => u.Score));
-        Assert.Equal(128, users[1].Avatar.texture.width);
+        Assert.Equal("Sprite128x128", users[1].Avatar.name);
     }
 
     [Fact]

@@ -39,10 +39,9 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
-            return new Sprite { texture = texture, name = "Sprite" + texture.width + "x" + texture.height };
+            return new Sprite { name = "Sprite" + texture.width + "x" + texture.height };
         }
     }
 

@@ -34,8 +34,6 @@ namespace UnityEngine
         {
             Time.unscaledDeltaTime = frameLength;
             Time.deltaTime = frameLength * Time.timeScale;
-            Time.unscaledTime += Time.unscaledDeltaTime;
-            Time.time += Time.deltaTime;
             var actions = nextFrame.ToArray();
             nextFrame.Clear();
             foreach (var action in actions) action();
@@ -106,7 +104,6 @@ namespace UnityEngine
             SceneManagement.SceneManager.sceneLoaded = null;
             PlayerPrefs.DeleteAll();
             Time.timeScale = 1;
-            Time.time = Time.unscaledTime = 0;
             Input.mousePosition = Vector3.zero;
             Input.axes.Clear();
             DG.Tweening.DOTween.tweens.Clear();

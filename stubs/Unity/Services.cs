@@ -23,7 +23,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale = 1;
-        public static float deltaTime, unscaledDeltaTime, time, unscaledTime;
+        public static float deltaTime, unscaledDeltaTime;
     }
 
     public static class Screen
