@@ -109,7 +109,7 @@ public static class Program
                 c is Toggle toggle ? "on " + toggle.isOn + ", interactable " + toggle.interactable :
                 c is Selectable selectable ? "interactable " + selectable.interactable :
                 c is CanvasGroup group ? "alpha " + group.alpha.ToString("F2", CultureInfo.InvariantCulture) :
-                c is AudioSource audio ? "clip " + audio.clip?.name + ", playing " + audio.isPlaying :
+                c is AudioSource audio ? "clip " + audio.clip?.name + ", playing " + audio.isPlaying + ", last played once " + audio.lastOneShot?.name :
                 c is ConfigurableJoint joint ? "target rotation " + joint.targetRotation + ", target position " + joint.targetPosition : null;
             if (state != null) Console.WriteLine("  " + c.GetType().Name + ": " + state);
         }
