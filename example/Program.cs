@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using Facebook.Unity;
+using Facebook.Unity.Example;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -64,6 +65,11 @@ public static class Program
                     break;
                 case "push":
                     OneSignal.Open(args[1]);
+                    break;
+                case "pay":
+                    var pay = Find("Pay").GetComponent<Pay>();
+                    pay.Type("Product: ", args[1]);
+                    pay.Press("Call Pay");
                     break;
                 case "show":
                     Show(Find(args[1]));

@@ -167,11 +167,10 @@ public class ServiceTests : GameTest
     [Fact]
     public void PayMenuSendsTheProductAndShowsItIsUnpaid()
     {
-        var pay = new GameObject("Pay").AddComponent<Pay>();
-        pay.Type("Product: ", "gems");
-        Assert.Equal("", Play());
-        pay.Press("Call Pay");
-        Assert.Contains("Result: Error: unpaid: gems", Play());
+        Scenes.Start();
+        Play();
+        Assert.Contains("Result: Error: unpaid: https://example.org/og/coins.html", Play("pay https://example.org/og/coins.html"));
+        Assert.Equal("Cannot do: pay\n", Play("pay"));
     }
 
     [Fact]
