@@ -96,17 +96,6 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void NextIsOffOnTheLastLevel()
-    {
-        PlayerPrefs.SetInt("UnlockDataLevel2", 1);
-        PlayerPrefs.SetInt("CurrentSelectedLevel", 2);
-        StartMain();
-        Play("finish", "wait 2");
-        Assert.Equal("LEVEL 3", Find<Text>("PassedLevel").text);
-        Assert.False(Find<Button>("PassedNext").interactable);
-    }
-
-    [Fact]
     public void LevelPassedPopupSharesReplaysGoesOnAndHome()
     {
         StartMain();
@@ -120,9 +109,13 @@ public class PlayTests : GameTest
         Play("finish", "wait 2", "press PassedNext", "wait 3");
         Assert.Equal("Level2(Clone)", Object.FindObjectOfType<TrackerPassed>().transform.root.name);
 
-        Play("finish", "wait 2", "press PassedHome", "wait 3");
+        Play("finish", "wait 2", "press PassedNext", "wait 3", "finish", "wait 2");
+        Assert.Equal("LEVEL 3", Find<Text>("PassedLevel").text);
+        Assert.False(Find<Button>("PassedNext").interactable);
+
+        Play("press PassedHome", "wait 3");
         Assert.Null(GameObject.Find("Player"));
-        Assert.Equal("2", Find<Text>("LevelNumber").text);
+        Assert.Equal("3", Find<Text>("LevelNumber").text);
     }
 
     [Fact]
@@ -156,7 +149,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void CheckpointIsSavedAndReachedAfterASuccessfulShareOnly()
+    public void CheckpointIsSavedAndReachedAfterASuccessfulShareOrVideoOnly()
     {
         StartMain();
         Play("place Player 1 7", "press SaveCheckpoint");
@@ -170,6 +163,9 @@ public class PlayTests : GameTest
         Assert.Equal("Successfully", Find<Text>("NotifyText").text);
         Near(new Vector3(1, 7, 0), GameObject.Find("Player").transform.position);
         Assert.False(Shown("PopupQuestionRoot"));
+
+        Play("place Player 0 0", "press GoToCheckpoint", "wait 1", "press QuestionViewAd", "wait 1");
+        Near(new Vector3(1, 7, 0), GameObject.Find("Player").transform.position);
 
         Play("press GoToCheckpoint", "wait 1", "press QuestionClose", "wait 1");
         Assert.False(Shown("PopupQuestionRoot"));

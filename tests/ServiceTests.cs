@@ -130,7 +130,8 @@ public class ServiceTests : GameTest
         fb.Invite();
         Assert.Equal(new[] { "login False" }, outcomes);
         fb.Login();
-        Assert.Equal(new[] { "login False", "invite True", "login True" }, outcomes);
+        fb.Login();
+        Assert.Equal(new[] { "login False", "invite True", "login True", "login True" }, outcomes);
     }
 
     [Fact]
@@ -139,10 +140,8 @@ public class ServiceTests : GameTest
         Scenes.Start();
         var board = new PublicLeaderboard();
         List<UserProfile> users = null;
-        board.OnDataHandler = list => users = list;
-        board.Loader();
-        Assert.Null(users);
-
+        int handed = 0;
+        board.OnDataHandler = list => { users = list; handed++; };
         FB.userId = "1";
         FB.userName = "Ann";
         FBManager.Instance.Login();
@@ -151,7 +150,13 @@ public class ServiceTests : GameTest
         FB.userName = "Bob";
         FBManager.Instance.Login();
         FBManager.Instance.PostScore(50);
+        FBManager.Instance.LogOut();
         board.Loader();
+        Assert.Equal(0, handed);
+
+        FBManager.Instance.Login();
+        board.Loader();
+        Assert.Equal(1, handed);
         Assert.Equal(new[] { "Bob", "Ann" }, users.ConvertAll(u => u.Name));
         Assert.Equal(new[] { "50", "30" }, users.ConvertAll(u => u.Score));
         Assert.Equal("Sprite128x128", users[1].Avatar.name);
