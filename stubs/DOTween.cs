@@ -26,7 +26,6 @@ namespace DG.Tweening
         internal virtual void Startup() { }
         /// <summary>Shows the tween at a time within one loop.</summary>
         internal abstract void Seek(float time);
-        internal virtual bool Targets(object obj) { return target == obj; }
 
         /// <summary>Moves the tween to a time since its start; callbacks fire at the end of each
         /// loop and of the tween.</summary>
@@ -91,7 +90,6 @@ namespace DG.Tweening
         float m_Duration, m_LastStart;
 
         internal override float Duration { get { return m_Duration; } }
-        internal override bool Targets(object obj) { return m_Items.Any(item => item.Value.Targets(obj)); }
 
         internal override void Seek(float time)
         {
@@ -189,10 +187,11 @@ namespace DG.Tweening
             return DOTween.Add(new Tweener(target, () => target.localScale, v => target.localScale = v, endValue, duration));
         }
 
-        /// <summary>Stops the target's tweens, and the sequences that hold one.</summary>
+        /// <summary>Stops the running tweens whose target this is; a tween a sequence took is
+        /// the sequence's, and a sequence has no target.</summary>
         public static int DOKill(this Component target)
         {
-            var killed = DOTween.tweens.Where(t => !t.killed && t.Targets(target)).ToList();
+            var killed = DOTween.tweens.Where(t => !t.killed && ReferenceEquals(t.target, target)).ToList();
             killed.ForEach(t => t.killed = true);
             return killed.Count;
         }

@@ -124,8 +124,8 @@ namespace Facebook.Unity
                 result.Texture = new Texture2D(128, 128);
             else if (path == "me/scores" && method == HttpMethod.POST)
                 s_Scores[userId] = new KeyValuePair<string, int>(userName, int.Parse(fields["score"]));
-            else if (path == "app/scores")
-                result.ResultDictionary["data"] = s_Scores.OrderByDescending(p => p.Value.Value).Select(p => (object)new Dictionary<string, object>
+            else if (path == "app/scores" || path == "me/scores")
+                result.ResultDictionary["data"] = s_Scores.Where(p => path == "app/scores" || p.Key == userId).OrderByDescending(p => p.Value.Value).Select(p => (object)new Dictionary<string, object>
                 {
                     { "score", p.Value.Value },
                     { "user", new Dictionary<string, object> { { "id", p.Key }, { "name", p.Value.Key } } },

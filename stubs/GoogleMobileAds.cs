@@ -77,7 +77,7 @@ namespace GoogleMobileAds.Api
         public override string ToString() { return m_Name; }
     }
 
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Bottom }
 
     public class AdFailedToLoadEventArgs : EventArgs
     {

@@ -55,7 +55,7 @@ namespace UnityEngine
         public void WakeUp() { }
     }
 
-    public enum ConfigurableJointMotion { Locked, Limited, Free }
+    public enum ConfigurableJointMotion { Locked, Free }
 
     public class ConfigurableJoint : Component
     {

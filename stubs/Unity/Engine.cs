@@ -244,8 +244,6 @@ namespace UnityEngine
             object current = r.body?.Current;
             if (r.invoke != null || current is WaitForSeconds)
                 return (r.timer -= Time.deltaTime) <= 0;
-            if (current is WWW www) return www.isDone;
-            if (current is AsyncOperation op) return op.isDone;
             return true;
         }
 

@@ -140,16 +140,9 @@ namespace UnityEngine
 
         public void SetParent(Transform parent, bool worldPositionStays)
         {
-            Vector3 position = this.position;
-            Quaternion rotation = this.rotation;
             m_Parent?.m_Children.Remove(this);
             m_Parent = parent;
             parent?.m_Children.Add(this);
-            if (worldPositionStays)
-            {
-                this.position = position;
-                this.rotation = rotation;
-            }
         }
 
         Vector3 lossyScale { get { return m_Parent == null ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale); } }
