@@ -2,7 +2,6 @@
 // the game's code run. A load answers loaded, or failed to load when the ad unit id is empty;
 // Show raises the ad's events in order and prints one line of what it shows.
 using System;
-using System.Collections.Generic;
 using GoogleMobileAds.Api;
 using UnityEngine;
 
@@ -62,8 +61,7 @@ namespace GoogleMobileAds.Api
 
         public class Builder
         {
-            readonly List<string> m_TestDevices = new List<string>();
-            public Builder AddTestDevice(string deviceId) { m_TestDevices.Add(deviceId); return this; }
+            public Builder AddTestDevice(string deviceId) { return this; }
             public AdRequest Build() { return new AdRequest(); }
         }
     }

@@ -6,25 +6,27 @@ using Xunit;
 
 public class PopupTests : GameTest
 {
+    /// <summary>One finished level's check, then whether the prompt is up.</summary>
+    static bool Prompted(PopupRateUs rate)
+    {
+        rate.CheckIfPromptRateDialogue();
+        Program.Run("wait 1");
+        return Shown("RateUsRoot");
+    }
+
     [Fact]
     public void RateUsAppearsOnTheThirdLevelAndYesOpensTheStore()
     {
         Scenes.Start();
         var rate = PopUpCommon.Instance.RateUs;
-        rate.CheckIfPromptRateDialogue();
-        rate.CheckIfPromptRateDialogue();
-        Play("wait 1");
-        Assert.False(Shown("RateUsRoot"));
-        rate.CheckIfPromptRateDialogue();
-        Play("wait 1");
-        Assert.True(Shown("RateUsRoot"));
+        Assert.False(Prompted(rate));
+        Assert.False(Prompted(rate));
+        Assert.True(Prompted(rate));
         Assert.False(Shown("RateStars"));
 
         Assert.Contains("OpenURL: market://details?id=com.example.hammerclimb", Play("press RateYes", "wait 1"));
         Assert.False(Shown("RateUsRoot"));
-        rate.CheckIfPromptRateDialogue();
-        Play("wait 1");
-        Assert.False(Shown("RateUsRoot"));
+        Assert.False(Prompted(rate));
     }
 
     [Fact]
@@ -33,22 +35,14 @@ public class PopupTests : GameTest
         Scenes.Start();
         var rate = PopUpCommon.Instance.RateUs;
         PlayerPrefs.SetInt("NUMOFLEVELPLAYED", 2);
-        rate.CheckIfPromptRateDialogue();
-        Play("wait 1");
-        Assert.True(Shown("RateUsRoot"));
+        Assert.True(Prompted(rate));
         Play("press RateLater", "wait 1");
-        rate.CheckIfPromptRateDialogue();
-        rate.CheckIfPromptRateDialogue();
-        Play("wait 1");
-        Assert.False(Shown("RateUsRoot"));
-        rate.CheckIfPromptRateDialogue();
-        Play("wait 1");
-        Assert.True(Shown("RateUsRoot"));
+        Assert.False(Prompted(rate));
+        Assert.False(Prompted(rate));
+        Assert.True(Prompted(rate));
         Play("press RateNo", "wait 1");
         PlayerPrefs.SetInt("NUMOFLEVELPLAYED", 5);
-        rate.CheckIfPromptRateDialogue();
-        Play("wait 1");
-        Assert.False(Shown("RateUsRoot"));
+        Assert.False(Prompted(rate));
     }
 
     [Fact]

@@ -13,7 +13,7 @@ namespace UnityEngine
     public static class Engine
     {
         /// <summary>Game time of one frame, in seconds.</summary>
-        public static float frameLength = 0.02f;
+        const float frameLength = 0.02f;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Routine> routines = new List<Routine>();

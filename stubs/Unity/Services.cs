@@ -39,10 +39,10 @@ namespace UnityEngine
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out var v) ? v : 0; }
     }
 
-    /// <summary>An orthographic camera; it renders nothing.</summary>
+    /// <summary>An orthographic camera of size 5; it renders nothing.</summary>
     public class Camera : Behaviour
     {
-        public float orthographicSize = 5;
+        const float orthographicSize = 5;
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
