@@ -123,6 +123,13 @@ public class MenuTests : GameTest
         Assert.False(rate.IsHided);
         Assert.Same(rate, StackSM.CurrState);
 
+        StackSM.Show(rate);
+        StackSM.Show(counter, false);
+        StackSM.Hide();
+        Play("wait 1");
+        Assert.False(rate.IsHided);
+        Assert.Same(rate, StackSM.CurrState);
+
         StackSM.Hide();
         Play("wait 1");
         Assert.True(rate.IsHided);

@@ -19,8 +19,8 @@ namespace Game
             bool isAdded = !m_PopupStack.Contains(popup as Popup);
             popup.Show();
             // Hide pops the current top, so the previous popup closes before the new one becomes
-            // current.
-            if (hidePrevPopup)
+            // current; a popup that is already the top stays.
+            if (hidePrevPopup && (m_PopupStack.IsEmpty() || m_PopupStack.Peek() != popup))
                 Hide();
 
             CurrState = popup;
@@ -30,12 +30,13 @@ namespace Game
 
         public static void Hide()
         {
-            // With an empty stack this leaves CurrState null.
+            // CurrState becomes the popup under the hidden one, or null when none is left.
             CurrState = null;
             if (m_PopupStack.Count > 0)
             {
-                CurrState = m_PopupStack.Pop();
-                CurrState.Hide();
+                m_PopupStack.Pop().Hide();
+                if (!m_PopupStack.IsEmpty())
+                    CurrState = m_PopupStack.Peek();
             }
         }
         public static void OnReset()
