@@ -77,6 +77,7 @@ public class LevelSelected : MonoBehaviour
         // The index counts from zero and the label from one, so index 0 shows "1".
         m_Level.text = (m_Levels.Index + 1).ToString();
         m_IconLockImage.gameObject.SetActive(!lv.IsUnlocked);
+        m_PlayButton.gameObject.SetActive(lv.IsUnlocked);
         DoAmimationSelected();
     }
     protected void OnPrevButton()

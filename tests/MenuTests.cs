@@ -20,6 +20,10 @@ public class MenuTests : GameTest
         Assert.Equal("BgLocked", Find<Image>("LevelBackground").sprite.name);
         Assert.True(Shown("LockIcon"));
         Assert.False(Shown("Play"));
+        SceneLoader.Instance.LoadScene(SceneName.Menu);
+        Play("wait 2");
+        Assert.Equal("3", Find<Text>("LevelNumber").text);
+        Assert.False(Shown("Play"));
 
         Play("press Next");
         Assert.Equal("1", Find<Text>("LevelNumber").text);
