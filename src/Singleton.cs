@@ -22,7 +22,7 @@ public class Singleton<T> : MonoBehaviour where T : Object
             {
                 m_Instance = FindObjectOfType<T>();
                 if (m_TypeRef == Type.Singleton)
-                    DontDestroyOnLoad((m_Instance as GameObject));
+                    DontDestroyOnLoad(m_Instance);
             }
             return m_Instance;
         }

@@ -195,4 +195,19 @@ public class ServiceTests : GameTest
         Assert.True(sound != null);
         Assert.Same(sound, SoundManager.Instance);
     }
+
+    [Fact]
+    public void ASingletonFoundBeforeItsAwakeIsKeptAcrossScenes()
+    {
+        LevelHandler found = null;
+        Engine.Load(() =>
+        {
+            new GameObject("LevelHandler").AddComponent<LevelHandler>();
+            found = LevelHandler.Instance;
+        });
+        UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(SceneName.Menu.ToString());
+        Engine.Frame();
+        Assert.True(found != null);
+        Assert.Same(found, LevelHandler.Instance);
+    }
 }
