@@ -28,6 +28,8 @@ public class DotweenPopup : Popup
     {
         if (m_CanvasGroup != null)
         {
+            // Stops a hide fade still running, so its end does not close the popup again.
+            m_CanvasGroup.DOKill();
             m_CanvasGroup.DOFade(1, m_TimeShow).SetUpdate(true).OnComplete(() =>
             {
                 // Input is blocked until the fade-in ends, which stops clicks from landing halfway
@@ -51,6 +53,10 @@ public class DotweenPopup : Popup
                 m_BgPopup.enabled = false;
                 m_Root.gameObject.SetActive(false);
             });
+        }
+        else
+        {
+            base.Hide();
         }
     }
 }

@@ -59,7 +59,7 @@ public abstract class FBLeaderboard {
                             HttpMethod.GET,
                             (resultTexture) =>
                             {                                
-                                var sprite = ConvertToSprite(resultTexture.Texture, 128 ,128 );
+                                var sprite = resultTexture.Texture == null ? null : ConvertToSprite(resultTexture.Texture, 128 ,128 );
                                 userProfile.Avatar = sprite;
                                 // i is the shared loop variable, so once all requests have been
                                 // sent, every callback logs the final value.
@@ -76,6 +76,10 @@ public abstract class FBLeaderboard {
                                 }
                             });
                     }
+                }
+                if (length == 0 && OnDataHandler != null)
+                {
+                    OnDataHandler(m_Users);
                 }
             }
         }

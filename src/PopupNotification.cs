@@ -38,6 +38,8 @@ public class PopupNotification : DotweenPopup
         Sequence seq = DOTween.Sequence();
         seq.Append(m_CanvasGroup.DOFade(1f, showTimer / 2));
         seq.Append(m_CanvasGroup.DOFade(0f, showTimer / 2));
+        // The sequence takes the group as its target, so the next DOKill stops it as a whole.
+        seq.SetTarget(m_CanvasGroup);
         seq.Play();
         m_Bar.DOAnchorPosY(30f, showTimer).OnComplete(Hide);
     }

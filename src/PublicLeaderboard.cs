@@ -61,7 +61,7 @@ public class PublicLeaderboard {
                             HttpMethod.GET,
                             (resultTexture) =>
                             {                                
-                                var sprite = ConvertToSprite(resultTexture.Texture, 128 ,128 );
+                                var sprite = resultTexture.Texture == null ? null : ConvertToSprite(resultTexture.Texture, 128 ,128 );
                                 userProfile.Avatar = sprite;
                                 Debug.Log(i);
                                 m_Users.Add(userProfile);
@@ -74,6 +74,10 @@ public class PublicLeaderboard {
                                 }
                             });
                     }
+                }
+                if (length == 0 && OnDataHandler != null)
+                {
+                    OnDataHandler(m_Users);
                 }
             }
         }

@@ -150,6 +150,7 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
+        public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.unscaled = isIndependentUpdate; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loops = loops; t.loopType = loopType; return t; }
         public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { t.onStepComplete = action; return t; }
@@ -188,7 +189,7 @@ namespace DG.Tweening
         }
 
         /// <summary>Stops the running tweens whose target this is; a tween a sequence took is
-        /// the sequence's, and a sequence has no target.</summary>
+        /// the sequence's, and a sequence has the target SetTarget gave it, if any.</summary>
         public static int DOKill(this Component target)
         {
             var killed = DOTween.tweens.Where(t => !t.killed && ReferenceEquals(t.target, target)).ToList();
