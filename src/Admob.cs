@@ -337,10 +337,12 @@ public class Admob : Singleton<Admob> {
     /// Load interstitial ads
     /// </summary>
     private IEnumerator LoadAds() {
-        // Each load makes a new InterstitialAd, and the handlers are attached to this new
-        // instance.
-        m_AdsView = new InterstitialAd(m_AdsId.interstitialId);
+        // Each load makes a new InterstitialAd; the old one loses its handlers and is destroyed,
+        // and the handlers are attached to the new instance.
         RemoveAdEvent();
+        if(m_AdsView != null)
+            m_AdsView.Destroy();
+        m_AdsView = new InterstitialAd(m_AdsId.interstitialId);
         AddEvents();
         m_AdsView.LoadAd(RequestAd());
         yield return 0;

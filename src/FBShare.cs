@@ -70,6 +70,7 @@ public class FBShare {
 
         // JPEG quality 65 on a scale of 0 to 100.
         byte[] screenshot = texture.EncodeToJPG (65);
+        UnityEngine.Object.Destroy (texture);
         WWWForm wwwForm = new WWWForm ();
 
         wwwForm.AddBinaryData ("image", screenshot, ScreenShootName);

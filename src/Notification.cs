@@ -26,6 +26,7 @@ public class Notification : MonoBehaviour
     {
         string Url = result.notification.payload.launchURL;
 
-        Application.OpenURL(Url);
+        if (!string.IsNullOrEmpty(Url))
+            Application.OpenURL(Url);
     }
 }

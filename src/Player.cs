@@ -14,21 +14,23 @@ public class Player : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// Set true when any 2D collision begins and false when any ends, so with two contacts it goes
-    /// false as soon as one of them ends.
+    /// Set true when any 2D collision begins and false when the last one ends.
     /// </summary>
     public bool IsGrounded { get; protected set; }
+    protected int m_Contacts;
     void Start()
     {
     }
 
     void OnCollisionEnter2D(Collision2D col)
     {
+        m_Contacts++;
         IsGrounded = true;
     }
     void OnCollisionExit2D(Collision2D col)
     {
-        IsGrounded = false;
+        m_Contacts--;
+        IsGrounded = m_Contacts > 0;
     }
 
     /// <summary>

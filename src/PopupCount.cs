@@ -29,6 +29,8 @@ public class PopupCount : DotweenPopup
         Show();
         m_Count = number;
         m_TextCount.text = m_Count.ToString();
+        // A finished count leaves the text at the target scale, so each count pulses from 1 again.
+        m_TextCount.transform.localScale = Vector3.one;
         // Each loop lasts m_Speed seconds, so CountDown(3) shows 3, 2, 1, 0 over 3s with the
         // default speed of 1.
         m_TextCount.transform.DOScale(m_TargetScale, m_Speed)
@@ -72,6 +74,7 @@ public class PopupCount : DotweenPopup
         m_Count = 0;
         Show();
         m_TextCount.text = m_Count.ToString();
+        m_TextCount.transform.localScale = Vector3.one;
         m_TextCount.transform.DOScale(m_TargetScale, m_Speed)
             .SetLoops(number, LoopType.Restart)
             .OnStepComplete(OnStepCountUp)
