@@ -5,6 +5,7 @@ using Facebook;
 using Facebook.Unity;
 using Facebook.Unity.Example;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class ServiceTests : GameTest
@@ -205,7 +206,7 @@ public class ServiceTests : GameTest
             new GameObject("LevelHandler").AddComponent<LevelHandler>();
             found = LevelHandler.Instance;
         });
-        UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(SceneName.Menu.ToString());
+        SceneManager.LoadSceneAsync(SceneName.Menu.ToString());
         Engine.Frame();
         Assert.True(found != null);
         Assert.Same(found, LevelHandler.Instance);
