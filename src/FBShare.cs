@@ -94,7 +94,7 @@ public class FBShare {
         Debug.Log ("OnShareResult error: " + result.Error);
         Debug.Log ("OnShareResult Cancelled: " + result.Cancelled);
         if (isNull || isError || result.Cancelled) {
-            Singleton<PopUpCommon>.Instance.Notify.ShowText ("Failed. Please try again", 3);
+            PopUpCommon.Instance.Notify.ShowText ("Failed. Please try again", 3);
             if (OnShareStatus != null)
             {
                 OnShareStatus (false);
@@ -102,7 +102,7 @@ public class FBShare {
             return;
         }
 
-        Singleton<PopUpCommon>.Instance.Notify.ShowText ("Successfully", 3);
+        PopUpCommon.Instance.Notify.ShowText ("Successfully", 3);
         if (OnShareStatus != null)
         {
             OnShareStatus (true);
@@ -119,7 +119,7 @@ public class FBShare {
         Debug.Log ("OnShareResult error: " + result.Error);
         Debug.Log ("OnShareResult Cancelled: " + result.Cancelled);
         if (isNull || isError || result.Cancelled) {
-            Singleton<PopUpCommon>.Instance.Notify.ShowText ("Failed. Please try again", 3);
+            PopUpCommon.Instance.Notify.ShowText ("Failed. Please try again", 3);
             if (OnShareStatus != null)
             {
                 OnShareStatus (false);
@@ -127,7 +127,7 @@ public class FBShare {
             return;
         }
 
-        Singleton<PopUpCommon>.Instance.Notify.ShowText ("Successfully", 3);
+        PopUpCommon.Instance.Notify.ShowText ("Successfully", 3);
         if (OnShareStatus != null)
         {
             OnShareStatus (true);

@@ -22,12 +22,12 @@ public class GameController : Singleton<GameController>
         {
             if (value)
             {
-                Singleton<Admob>.Instance.ShowAds();
-                Singleton<SoundManager>.Instance.PauseBgMusic();
+                Admob.Instance.ShowAds();
+                SoundManager.Instance.PauseBgMusic();
             }
             else
             {
-                Singleton<SoundManager>.Instance.ResumeBgMusic();
+                SoundManager.Instance.ResumeBgMusic();
             }
             Time.timeScale = value ? 0 : 1;
             m_IsPause = value;
@@ -45,8 +45,8 @@ public class GameController : Singleton<GameController>
     protected void Start()
     {
         IsLevelPassed = false;
-        Singleton<SoundManager>.Instance.PlayAudio(SoundType.BGMain, true);
-        Singleton<LevelHandler>.Instance.Create();
+        SoundManager.Instance.PlayAudio(SoundType.BGMain, true);
+        LevelHandler.Instance.Create();
     }
 
     public void LevelPassed()
@@ -56,12 +56,12 @@ public class GameController : Singleton<GameController>
         {
             return;
         }
-        Singleton<PopUpCommon>.Instance.RateUs.CheckIfPromptRateDialogue();
+        PopUpCommon.Instance.RateUs.CheckIfPromptRateDialogue();
         IsLevelPassed = true;
-        Singleton<Admob>.Instance.ShowAds();
-        Singleton<LevelHandler>.Instance.Handler.UnlockNext();
-        Singleton<SoundManager>.Instance.StopBgMusic();
-        Singleton<SoundManager>.Instance.PlayOneShot(SoundType.Finished);
+        Admob.Instance.ShowAds();
+        LevelHandler.Instance.Handler.UnlockNext();
+        SoundManager.Instance.StopBgMusic();
+        SoundManager.Instance.PlayOneShot(SoundType.Finished);
         m_PopupPassed.Show();
 
 

@@ -31,8 +31,8 @@ public class LevelSelected : MonoBehaviour
     protected DataHandler m_Levels;
     protected void Start()
     {
-        Singleton<SoundManager>.Instance.PlayAudio(SoundType.BGGame, true);
-        m_Levels = Singleton<LevelHandler>.Instance.Handler;
+        SoundManager.Instance.PlayAudio(SoundType.BGGame, true);
+        m_Levels = LevelHandler.Instance.Handler;
 
         m_NextButton.onClick.AddListener(OnNextButton);
         m_PrevButton.onClick.AddListener(OnPrevButton);
@@ -91,7 +91,7 @@ public class LevelSelected : MonoBehaviour
     }
     protected void OnPlayButton()
     {
-        Singleton<SceneLoader>.Instance.LoadScene(SceneName.Main);
+        SceneLoader.Instance.LoadScene(SceneName.Main);
     }
     protected void OnDestroy()
     {

@@ -43,7 +43,7 @@ public class Player : MonoBehaviour
         if (passed != null)
         {
             Debug.Log("Passed level");
-            Singleton<GameController>.Instance.LevelPassed();
+            GameController.Instance.LevelPassed();
         }
 
     }

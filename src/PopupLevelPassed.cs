@@ -35,12 +35,12 @@ public class PopupLevelPassed : DotweenPopup
     protected void OnHomeButton()
     {
         GameController.Instance.IsPauseGame = false;
-        Singleton<SceneLoader>.Instance.LoadScene(SceneName.Menu);
+        SceneLoader.Instance.LoadScene(SceneName.Menu);
     }
     protected void OnReplayButton()
     {
         GameController.Instance.IsPauseGame = false;
-        Singleton<SceneLoader>.Instance.LoadScene(SceneName.Main);
+        SceneLoader.Instance.LoadScene(SceneName.Main);
     }
     /// <summary>
     /// The index goes up before the Main scene loads, so the new scene opens on the next level.
@@ -53,7 +53,7 @@ public class PopupLevelPassed : DotweenPopup
         // Each way out clears the pause flag first, so the next scene does not start paused.
         GameController.Instance.IsPauseGame = false;
         Hide();
-        Singleton<SceneLoader>.Instance.LoadScene(SceneName.Main);
+        SceneLoader.Instance.LoadScene(SceneName.Main);
     }
     public override void Show()
     {

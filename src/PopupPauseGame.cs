@@ -85,12 +85,12 @@ public class PopupPauseGame : DotweenPopup
     protected void OnHomeButton()
     {
         GameController.Instance.IsPauseGame = false;
-        Singleton<SceneLoader>.Instance.LoadScene(SceneName.Menu);
+        SceneLoader.Instance.LoadScene(SceneName.Menu);
     }
     protected void OnReplayButton()
     {
         GameController.Instance.IsPauseGame = false;
-        Singleton<SceneLoader>.Instance.LoadScene(SceneName.Main);
+        SceneLoader.Instance.LoadScene(SceneName.Main);
     }
     protected void OnResumeButton()
     {
