@@ -32,8 +32,8 @@ public class Follow : MonoBehaviour
             // bounds at once.
             Level level = m_LevelData.DataSelected();
             BoundLimit boundLimit = level.BoundCameraLimit;
-            float x = Mathf.Clamp(m_Target.transform.position.x, boundLimit.left, boundLimit.right);
-            float y = Mathf.Clamp(m_Target.transform.position.y, boundLimit.bottom, boundLimit.top);
+            float x = Mathf.Clamp(m_Target.position.x, boundLimit.left, boundLimit.right);
+            float y = Mathf.Clamp(m_Target.position.y, boundLimit.bottom, boundLimit.top);
             var z = transform.position.z;
             transform.position = new Vector3(x, y, z);
         }

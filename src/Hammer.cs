@@ -47,7 +47,7 @@ public class Hammer : MonoBehaviour
             case ControlMode.Touch:
                 // Reads the mousePos field rather than the mouPos argument; in touch mode they
                 // hold the same value.
-                wmp = (Vector3.ClampMagnitude(mainCamera.ScreenToWorldPoint(mousePos) - _cJoint.connectedBody.transform.position, maxRadius));
+                wmp = Vector3.ClampMagnitude(mainCamera.ScreenToWorldPoint(mousePos) - _cJoint.connectedBody.transform.position, maxRadius);
             break;
         }      
 
@@ -99,7 +99,7 @@ public class Hammer : MonoBehaviour
                     CnControls.CnInputManager.GetAxis("Vertical"), 0);
             break;
             case ControlMode.Touch:
-                mousePos = (Vector3)(Input.mousePosition);
+                mousePos = Input.mousePosition;
             break;
         }
 
@@ -118,7 +118,7 @@ public class Hammer : MonoBehaviour
         _cJoint = GetComponent<ConfigurableJoint>();
         // Initial aim comes from the joint's connected anchor until the first FixedUpdate.
         _bodyToClickPos = _cJoint.connectedAnchor;
-        _childLocalPos = transform.GetChild(0).transform.localPosition;
+        _childLocalPos = transform.GetChild(0).localPosition;
         m_Renderer.sprite = m_HammerData.DataSelected().Icon;
 
 

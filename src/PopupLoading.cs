@@ -62,7 +62,7 @@ public class PopupLoading : DotweenPopup {
         Sequence seq = DOTween.Sequence();
         seq.Append(m_BgPopup.DOFade(1f, m_TimeShow));
         // Prepending puts the wait before the fade-in even though it is added after it.
-        seq.PrependInterval(time * 1.0f);
+        seq.PrependInterval(time);
         seq.Append(m_BgPopup.DOFade(0f, m_TimeHide).OnComplete(Hide));
         seq.Play();
     }

@@ -82,8 +82,8 @@ public class PopupRateUs : DotweenPopup
                 m_Subject = WWW.EscapeURL(m_Subject).Replace("+", "%20");
                 // The body is escaped in place, so a second click in the same session escapes it
                 // again.
-                m_Body = WWW.EscapeURL(m_Body).Replace("+", "%20"); ;
-                Application.OpenURL("mailto:" + m_Email + "?subject=" + m_Subject + "&body=" + m_Body); ;
+                m_Body = WWW.EscapeURL(m_Body).Replace("+", "%20");
+                Application.OpenURL("mailto:" + m_Email + "?subject=" + m_Subject + "&body=" + m_Body);
                 PlayerPrefs.SetInt(KeyYesClicked, 1);
                 PlayerPrefs.Save();
                 Hide();

@@ -16,7 +16,7 @@ namespace Game
         {
             // This is checked before the push so a popup that is already on the stack is not added
             // a second time.
-            bool isAdded = !m_PopupStack.Contains(popup as Popup);
+            bool isAdded = !m_PopupStack.Contains(popup);
             popup.Show();
             // Hide pops the current top, so the previous popup closes before the new one becomes
             // current; a popup that is already the top stays.
