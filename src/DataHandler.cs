@@ -62,8 +62,7 @@ public class DataHandler : ScriptableObject {
             else {
                 m_Current = value;
             }
-            bool unlock = IsUnlock(m_Current);
-            if(unlock) {
+            if(IsUnlock(m_Current)) {
                 PrefsEx.SetInt(m_KeyCurrentPrefs, m_Current);
             }
         }
@@ -125,13 +124,11 @@ public class DataHandler : ScriptableObject {
 
     public Level GetCurrentData() {
         // Reads the saved selection, not m_Current.
-        int temp = PrefsEx.GetInt(m_KeyCurrentPrefs, 0);
-        return m_Data[temp];
+        return m_Data[PrefsEx.GetInt(m_KeyCurrentPrefs, 0)];
     }
 
     public Sprite GetSprite() {
-        Level level = DataSelected();
-        return level.Icon;
+        return DataSelected().Icon;
     }
 
 }

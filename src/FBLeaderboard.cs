@@ -34,8 +34,7 @@ public abstract class FBLeaderboard {
     /// arrive, so list order may differ from score order.
     /// </summary>
     protected virtual void OnDataLoaderResult (IGraphResult result) {
-        var condition = result != null && string.IsNullOrEmpty (result.Error);
-        if (condition) {
+        if (result != null && string.IsNullOrEmpty (result.Error)) {
             List<object> scores = result.ResultDictionary ["data"] as List<object>;
             
             if (scores != null) {
@@ -93,8 +92,7 @@ public abstract class FBLeaderboard {
         var rect = new Rect (0, 0, 128, 128);
         var pivot = new Vector2 ( 0.5f, 0.5f);
         int pixelPerUnit = 100;
-        var spriteFromTexture = Sprite.Create (texture, rect, pivot, pixelPerUnit);
-        return spriteFromTexture;
+        return Sprite.Create (texture, rect, pivot, pixelPerUnit);
     }
 }
 

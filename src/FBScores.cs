@@ -48,8 +48,7 @@ public class FBScores {
         bool isNull = result == null;
         bool isError = isNull || !string.IsNullOrEmpty (result.Error);
         if (isError) {
-            var log = string.Format ("Post score error: {0}", result.Error);
-            Debug.Log (log);
+            Debug.Log (string.Format ("Post score error: {0}", result.Error));
             return;
         }
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CnControls;
 
 /// <summary>
 /// Moves the hand to the player's centre when the hammer target is close, otherwise to the top
@@ -27,9 +26,6 @@ public class Hand : MonoBehaviour {
             m_CacheTransf.position = m_PlayerCenter.position;   
         }
         else m_CacheTransf.position = m_TopPosHammer.position;   
-        // The stick values are read but not used.
-        float h = CnInputManager.GetAxis("Horizontal");
-        float v = CnInputManager.GetAxis("Vertical");
         m_CacheTransf.rotation = m_HammerTarget.rotation; 
 	}
 }

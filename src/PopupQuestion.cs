@@ -31,8 +31,6 @@ public class PopupQuestion : DotweenPopup
 
     private void OnActionSuccessed()
     {
-        // oldPos is read but never used; only the stored checkpoint decides the new position.
-        Vector3 oldPos = GameController.Instance.player.position;
         int index = LevelHandler.Instance.Handler.Index;
         // Prefs keys follow the pattern CheckPointHandler{index}X/Y/Z, so level 2 reads
         // CheckPointHandler2X and so on.

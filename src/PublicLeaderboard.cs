@@ -36,8 +36,7 @@ public class PublicLeaderboard {
     /// number of data entries.
     /// </summary>
     private void OnDataLoaderResult (IGraphResult result) {
-        var condition = result != null && string.IsNullOrEmpty (result.Error);
-        if (condition) {
+        if (result != null && string.IsNullOrEmpty (result.Error)) {
             List<object> scores = result.ResultDictionary ["data"] as List<object>;
             
             if (scores != null) {
@@ -91,7 +90,6 @@ public class PublicLeaderboard {
         var rect = new Rect (0, 0, 128, 128);
         var pivot = new Vector2 ( 0.5f, 0.5f);
         int pixelPerUnit = 100;
-        var spriteFromTexture = Sprite.Create (texture, rect, pivot, pixelPerUnit);
-        return spriteFromTexture;
+        return Sprite.Create (texture, rect, pivot, pixelPerUnit);
     }
 }
