@@ -41,24 +41,20 @@ public class SoundManager : Singleton<SoundManager>
             bgAudio = gameObject.AddComponent<AudioSource>();
         }
 
-        var soundVolume = GetSFXSound();
-        sfxEffect.volume = soundVolume;
+        sfxEffect.volume = GetSFXSoundVolume();
 
-        var musicVolume = GetBgMusic();
-        bgAudio.volume = musicVolume;
+        bgAudio.volume = GetBgMusicVolume();
     }
 
-    public float GetBgMusic()
+    public float GetBgMusicVolume()
     {
         // Falls back to full volume 1 when nothing has been saved yet.
-        var soundVolume = PlayerPrefs.GetFloat(KEY_MUSIC_VOLUME, 1f);
-        return soundVolume;
+        return PlayerPrefs.GetFloat(KEY_MUSIC_VOLUME, 1f);
     }
 
-    public float GetSFXSound()
+    public float GetSFXSoundVolume()
     {
-        var soundVolume = PlayerPrefs.GetFloat(KEY_SOUND_VOLUME, 1f);
-        return soundVolume;
+        return PlayerPrefs.GetFloat(KEY_SOUND_VOLUME, 1f);
     }
 
     private AudioClip GetSoundByType(SoundType type)
