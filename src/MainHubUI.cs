@@ -27,7 +27,7 @@ public class MainHubUI : MonoBehaviour
         int levelIndex = level.Index;
         // The key is unique per level, so level index 2 stores "CheckPointHandler2X",
         // "CheckPointHandler2Y" and "CheckPointHandler2Z".
-        string key = "CheckPointHandler" + levelIndex;
+        string key = GameController.KeyCheckPointHandler + levelIndex;
         PlayerPrefs.SetFloat(key + "X", pos.x);
         PlayerPrefs.SetFloat(key + "Y", pos.y);
         PlayerPrefs.SetFloat(key + "Z", pos.z);

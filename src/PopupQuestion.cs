@@ -34,7 +34,7 @@ public class PopupQuestion : DotweenPopup
         int index = LevelHandler.Instance.Handler.Index;
         // Prefs keys follow the pattern CheckPointHandler{index}X/Y/Z, so level 2 reads
         // CheckPointHandler2X and so on.
-        string checkPoint = $"CheckPointHandler{index}";
+        string checkPoint = $"{GameController.KeyCheckPointHandler}{index}";
         // A level with no saved checkpoint gets every axis defaulting to 0, placing the player at
         // the world origin.
         float x = PlayerPrefs.GetFloat($"{checkPoint}X", 0);

@@ -184,7 +184,7 @@ public class SoundManager : Singleton<SoundManager>
     {
         Debug.Log("SetMusicVolume: " + value);
         value = value < 0f ? 0f : value;
-        value = value > 1f ? 1f : value;
+        value = value > MAX_VOLUME_BG_SOUND ? MAX_VOLUME_BG_SOUND : value;
 
         bgAudio.volume = value;
 
